@@ -73,7 +73,7 @@ namespace WindowsFormsApplication1
                     // Save a JPG image of the map image
                     string MapPath = System.IO.Path.GetDirectoryName(openMap.FileName);
                     string MapFileName = System.IO.Path.GetFileNameWithoutExtension(openMap.FileName);
-                    pictureMap.Image.Save(MapPath + "\\" + MapFileName + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                    pictureMap.Image.Save(System.IO.Path.Combine(MapPath, MapFileName + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
 
                 // Close the map
@@ -221,7 +221,7 @@ namespace WindowsFormsApplication1
                     // With a backup, the original file is left untouched and the edited map is
                     // written under the prefixed name. Without one, the map is overwritten in
                     // place.
-                    NewMap = new FileStream(MapPath + "\\" + BackupName + MapFileName, FileMode.Create);
+                    NewMap = new FileStream(System.IO.Path.Combine(MapPath, BackupName + MapFileName), FileMode.Create);
                 }
                 else
                 {
@@ -231,7 +231,7 @@ namespace WindowsFormsApplication1
             }
             else
             {
-                NewMap = new FileStream(MapPath + "\\" + MapFileName, FileMode.Create);
+                NewMap = new FileStream(System.IO.Path.Combine(MapPath, MapFileName), FileMode.Create);
             }
 
             // Create a new map
