@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using WindowsFormsApplication1;
 using Xunit;
@@ -13,14 +14,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Drives Form1 as Program starts it: the form is shown, its controls are set as a user sets them,
-// and its buttons are clicked. A timer answers the modal file dialogs and message boxes, each on
-// the tick after it shows: Mono's file dialog hangs when "Open" is clicked as it opens.
+// and its buttons are clicked. A timer answers the modal file dialogs and message boxes.
 public class Form1Tests : IDisposable
 {
     readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
     readonly Form1 form = new Form1();
-    readonly Timer answer = new Timer { Interval = 50 };
-    readonly HashSet<Form> seen = new HashSet<Form>();
+    readonly System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
     readonly List<string> messages = new List<string>();
     byte[] storedJpeg;
     readonly byte[] body = Enumerable.Range(0, 300).Select(i => (byte)(i * 7)).ToArray();
@@ -31,11 +30,18 @@ public class Form1Tests : IDisposable
         {
             foreach (Form modal in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
             {
-                Button button = Buttons(modal).FirstOrDefault(b => b.Text == "Open" || b.Text == "OK");
-                if (button == null || seen.Add(modal)) continue;
-                var text = modal.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (text != null) messages.Add((string)text.GetValue(modal));
-                button.PerformClick();
+                Button button = All(modal).OfType<Button>().FirstOrDefault(b => b.Text == "Open" || b.Text == "OK");
+                object gate = ThumbnailLock(modal);
+                if (button == null || !Monitor.TryEnter(gate)) continue;
+                try
+                {
+                    if (modal.GetType().Name == "MessageBoxForm") messages.Add((string)Private(modal, "msgbox_text"));
+                    button.PerformClick();
+                }
+                finally
+                {
+                    Monitor.Exit(gate);
+                }
             }
         };
         answer.Start();
@@ -229,12 +235,26 @@ public class Form1Tests : IDisposable
 
     T Get<T>(string name)
     {
-        return (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        return (T)Private(form, name);
     }
 
-    static IEnumerable<Button> Buttons(Control parent)
+    static object Private(object owner, string field)
     {
-        return parent.Controls.Cast<Control>().SelectMany(c => Buttons(c).Concat(c is Button ? new[] { (Button)c } : new Button[0]));
+        return owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    static IEnumerable<Control> All(Control parent)
+    {
+        return parent.Controls.Cast<Control>().SelectMany(c => All(c).Concat(new[] { c }));
+    }
+
+    // Mono's file dialog makes image thumbnails on a thread that holds this lock while it waits on
+    // the form's thread, and "Open" takes it too: the timer clicks only while it holds the lock.
+    static object ThumbnailLock(Form dialog)
+    {
+        Control view = All(dialog).FirstOrDefault(c => c.GetType().Name == "MWFFileView");
+        object creator = view == null ? null : Private(view, "thumbCreator");
+        return creator == null ? new object() : Private(creator, "lockobject");
     }
 
     // Two halves, each with a little noise, so that the JPEG quality shows in the file's size.
