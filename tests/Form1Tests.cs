@@ -21,7 +21,6 @@ public class Form1Tests : IDisposable
     readonly Form1 form = new Form1();
     readonly System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
     readonly List<string> messages = new List<string>();
-    byte[] storedJpeg;
     readonly byte[] body = Enumerable.Range(0, 300).Select(i => (byte)(i * 7)).ToArray();
 
     public Form1Tests()
@@ -102,7 +101,7 @@ public class Form1Tests : IDisposable
         Assert.Equal("Operation complete.", messages.Last());
         Assert.Equal(original, File.ReadAllBytes(map));
         byte[] written = File.ReadAllBytes(Path.Combine(dir, "CusThumb-Test.Map.Gbx"));
-        AssertHoldsNewJpeg(written, original.Length);
+        AssertHoldsNewJpeg(written);
     }
 
     [Fact]
@@ -116,7 +115,7 @@ public class Form1Tests : IDisposable
         LoadImage(256, 256);
 
         trackBar.Value = 100;
-        typeof(TrackBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(trackBar, new object[] { EventArgs.Empty });
+        Raise(trackBar, "OnScroll");
         Assert.Equal(100, number.Value);
         ClickCustomPicture();
         long best = new FileInfo(written).Length;
@@ -145,22 +144,21 @@ public class Form1Tests : IDisposable
     public void WriteWithoutBackupRewritesTheMapItself()
     {
         string map = WriteMap("Test.Map.Gbx");
-        int length = File.ReadAllBytes(map).Length;
         LoadMap(map);
         LoadImage(256, 256);
         Get<CheckBox>("BackupOriginalMap").Checked = false;
 
         ClickCustomPicture();
 
-        AssertHoldsNewJpeg(File.ReadAllBytes(map), length);
+        AssertHoldsNewJpeg(File.ReadAllBytes(map));
         Assert.Equal(2, Directory.GetFiles(dir).Length);
     }
 
     // The new map is laid out as a map built anew around the JPEG it holds, and that JPEG is the
     // red-over-blue custom image flipped to the stored orientation.
-    void AssertHoldsNewJpeg(byte[] written, int originalLength)
+    void AssertHoldsNewJpeg(byte[] written)
     {
-        int jpegStart = originalLength - body.Length - 41 - storedJpeg.Length;
+        int jpegStart = Map(new byte[0]).Length - body.Length - 41;
         byte[] jpeg = written.Skip(jpegStart).Take(written.Length - body.Length - 41 - jpegStart).ToArray();
         Assert.Equal(Map(jpeg), written);
         using (var stored = Image.FromStream(new MemoryStream(jpeg)))
@@ -207,9 +205,8 @@ public class Form1Tests : IDisposable
     // The map's thumbnail is stored upside down: blue over red, shown as red over blue.
     string WriteMap(string name)
     {
-        storedJpeg = Jpeg(Halves(256, 256, Color.Blue, Color.Red));
         string path = Path.Combine(dir, name);
-        File.WriteAllBytes(path, Map(storedJpeg));
+        File.WriteAllBytes(path, Map(Jpeg(Halves(256, 256, Color.Blue, Color.Red))));
         return path;
     }
 
@@ -230,7 +227,13 @@ public class Form1Tests : IDisposable
 
     void ClickCustomPicture()
     {
-        typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<PictureBox>("pictureCustom"), new object[] { EventArgs.Empty });
+        Raise(Get<PictureBox>("pictureCustom"), "OnClick");
+    }
+
+    // Raises a control's event as a user's click or drag does, through its protected On… method.
+    static void Raise(Control control, string onEvent)
+    {
+        control.GetType().GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
     }
 
     T Get<T>(string name)
