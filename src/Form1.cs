@@ -59,6 +59,9 @@ namespace WindowsFormsApplication1
 
                 MapHexBuffer = MapHex.ReadBytes(ImageIntSize);
 
+                // Close the map
+                Map.Close();
+
                 MemoryStream ms = new MemoryStream(MapHexBuffer);
                 Image Thumbnail = Image.FromStream(ms);
                 // The thumbnail is stored upside down, and Rotate180FlipX amounts to a vertical
@@ -75,9 +78,6 @@ namespace WindowsFormsApplication1
                     string MapFileName = System.IO.Path.GetFileNameWithoutExtension(openMap.FileName);
                     pictureMap.Image.Save(System.IO.Path.Combine(MapPath, MapFileName + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
-
-                // Close the map
-                Map.Close();
             }
         }
 
@@ -93,25 +93,30 @@ namespace WindowsFormsApplication1
                 // Open the screenshot
                 FileStream CusThumb = new FileStream(openCustomImage.FileName, FileMode.Open);
 
-                // Load the picture
-                pictureCustom.Image = Image.FromStream(CusThumb);
-
-                // Just do a little warning in case the picture is not 256x256
-                if (pictureCustom.Image.Height > 256 || pictureCustom.Image.Width > 256)
+                try
                 {
-                    MessageBox.Show(RessizeBigger);
+                    // Load the picture
+                    pictureCustom.Image = Image.FromStream(CusThumb);
+
+                    // Just do a little warning in case the picture is not 256x256
+                    if (pictureCustom.Image.Height > 256 || pictureCustom.Image.Width > 256)
+                    {
+                        MessageBox.Show(RessizeBigger);
+                    }
+                    if (pictureCustom.Image.Height < 256 || pictureCustom.Image.Width < 256)
+                    {
+                        MessageBox.Show(RessizeSmaller);
+                    }
+
+                    // Resize the picture to fit the ingame interface
+                    Bitmap Image256 = new Bitmap(pictureCustom.Image, 256, 256);
+                    pictureCustom.Image = Image256;
                 }
-                if (pictureCustom.Image.Height < 256 || pictureCustom.Image.Width < 256)
+                finally
                 {
-                    MessageBox.Show(RessizeSmaller);
+                    // Close the screenshot
+                    CusThumb.Close();
                 }
-
-                // Resize the picture to fit the ingame interface
-                Bitmap Image256 = new Bitmap(pictureCustom.Image, 256, 256);
-                pictureCustom.Image = Image256;
-
-                // Close the screenshot
-                CusThumb.Close();
             }
         }
 
@@ -232,6 +237,10 @@ namespace WindowsFormsApplication1
             else
             {
                 NewMap = new FileStream(System.IO.Path.Combine(MapPath, MapFileName), FileMode.Create);
+
+                // The map now holds the new image: a further write must read it with the new sizes
+                HeaderIntSize = CompleteIMGSectionLength;
+                ImageIntSize = EncodedImageLength;
             }
 
             // Create a new map

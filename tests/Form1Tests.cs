@@ -152,6 +152,11 @@ public class Form1Tests : IDisposable
 
         AssertHoldsNewJpeg(File.ReadAllBytes(map));
         Assert.Equal(2, Directory.GetFiles(dir).Length);
+
+        // A second write reads the rewritten map, whose JPEG has another size.
+        Get<NumericUpDown>("numericCompression").Value = 30;
+        ClickCustomPicture();
+        AssertHoldsNewJpeg(File.ReadAllBytes(map));
     }
 
     // The new map is laid out as a map built anew around the JPEG it holds, and that JPEG is the
