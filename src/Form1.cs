@@ -202,10 +202,10 @@ namespace WindowsFormsApplication1
             ImageSectionSize = ImageSectionSize.Reverse().ToArray();
 
             // Write the new bytes to the Header section
-            HeaderBuffer[13] = NewHeaderSize[3];
-            HeaderBuffer[14] = NewHeaderSize[2];
-            HeaderBuffer[57] = ImageSize[3];
-            HeaderBuffer[58] = ImageSize[2];
+            HeaderBuffer[HeaderSizePosition] = NewHeaderSize[3];
+            HeaderBuffer[HeaderSizePosition + 1] = NewHeaderSize[2];
+            HeaderBuffer[ImageSizePosition] = ImageSize[3];
+            HeaderBuffer[ImageSizePosition + 1] = ImageSize[2];
             // The raw JPEG length is stored 19 bytes before the image data.
             HeaderBuffer[ImageStart - 19] = ImageSectionSize[3];
             HeaderBuffer[ImageStart - 18] = ImageSectionSize[2];
