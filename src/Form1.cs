@@ -41,9 +41,9 @@ namespace WindowsFormsApplication1
                 // The two bytes at offset 13 hold a little-endian count. Reversing them and
                 // parsing them as hex gives the value, so bytes 34 12 read as "1234", which is
                 // 4660. Only these two low bytes are read.
-                byte[] FileLength = MapHex.ReadBytes(2).Reverse().ToArray();
-                string FileLengthHex = BitConverter.ToString(FileLength).Replace("-", string.Empty);
-                HeaderIntSize = int.Parse(FileLengthHex, System.Globalization.NumberStyles.HexNumber);
+                byte[] HeaderLength = MapHex.ReadBytes(2).Reverse().ToArray();
+                string HeaderLengthHex = BitConverter.ToString(HeaderLength).Replace("-", string.Empty);
+                HeaderIntSize = int.Parse(HeaderLengthHex, System.Globalization.NumberStyles.HexNumber);
 
                 // Find the size of the current image
                 Map.Position = ImageSizePosition;
@@ -137,8 +137,8 @@ namespace WindowsFormsApplication1
             byte[] ImageSize;
             int EncodedImageLength;
 
-            int CompleteIMGSectionLength;
             int NewHeaderLength;
+            int NewImageLength;
 
             FileStream NewMap;
 
@@ -182,19 +182,19 @@ namespace WindowsFormsApplication1
             EncodedImageLength = EncodedImageBuffer.Length;
 
             // Calculate the complete new Header section length
-            CompleteIMGSectionLength = HeaderIntSize - ImageIntSize + EncodedImageLength;
+            NewHeaderLength = HeaderIntSize - ImageIntSize + EncodedImageLength;
 
             // Prepare the bytes of the complete Header section length
-            NewHeaderSize = BitConverter.GetBytes(CompleteIMGSectionLength);
+            NewHeaderSize = BitConverter.GetBytes(NewHeaderLength);
             // After reversing, indexes 3 and 2 hold the low and high bytes. So 5164 (0x142C) is
             // written as 2C 14, in the same little-endian order that was read.
             NewHeaderSize = NewHeaderSize.Reverse().ToArray();
 
             // Calculate the new Image section length
-            NewHeaderLength = EncodedImageLength + 64;
+            NewImageLength = EncodedImageLength + 64;
 
             // Prepare the bytes of the new Image section length
-            ImageSize = BitConverter.GetBytes(NewHeaderLength);
+            ImageSize = BitConverter.GetBytes(NewImageLength);
             ImageSize = ImageSize.Reverse().ToArray();
 
             // Prepare the bytes of the encoded image length
@@ -239,7 +239,7 @@ namespace WindowsFormsApplication1
                 NewMap = new FileStream(System.IO.Path.Combine(MapPath, MapFileName), FileMode.Create);
 
                 // The map now holds the new image: a further write must read it with the new sizes
-                HeaderIntSize = CompleteIMGSectionLength;
+                HeaderIntSize = NewHeaderLength;
                 ImageIntSize = EncodedImageLength;
             }
 
