@@ -221,8 +221,8 @@ namespace WindowsFormsApplication1
             if (BackupOriginalMap.Checked == true)
             {
                 String BackupName = BackupMapName.Text.Trim();
-                if (BackupName.Length > 0)                {
-
+                if (BackupName.Length > 0)
+                {
                     // With a backup, the original file is left untouched and the edited map is
                     // written under the prefixed name. Without one, the map is overwritten in
                     // place.
